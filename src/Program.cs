@@ -73,22 +73,19 @@ namespace HolEngineWrapperConsole {
                     // no results to iterate through
                     Console.Out.WriteLine(ret);
                     Console.Out.WriteLine("No results");
+                    holEn.ServiceEnd();
                     Environment.Exit(ret);
                 }
                 // ReSharper disable once TooWideLocalVariableScope
                 String resultXml;
+                // print success/warning/info code only once
+                Console.Out.WriteLine(ret);
                 // Result indexes run from 1 to nResults inclusive.
                 for (int i = 1; i <= nResults; i++) {
                     resultXml = "";
                     // ret is overwritten per result, so after the loop it holds the last GetResult
                     // code, not the Calculate code.
                     ret = holEn.GetResult(i, ref resultXml);
-                    // Line one of the output is the GetResult code of result 1, not the Calculate
-                    // code, so a caller sees 0 even if Calculate returned 2 or 3.
-                    if (i == 1) {
-                        // print success/warning/info code only once
-                        Console.Out.WriteLine(ret);
-                    }
                     if (ret == 0 /* no error */) {
                         Console.Out.WriteLine(resultXml);
                     } else {
@@ -99,8 +96,7 @@ namespace HolEngineWrapperConsole {
             } else {
                 // error code, print it
                 Console.Out.WriteLine(ret);
-                // Non-short-circuit &, so SystemMessage.Length is read even when ret is not 9999.
-                if (ret == 9999 & holEn.SystemMessage.Length > 0) {
+                if (ret == 9999 && holEn.SystemMessage.Length > 0) {
                     // unexpected error with message
                     Console.Out.WriteLine(holEn.SystemMessage);
                 } else {
@@ -108,8 +104,6 @@ namespace HolEngineWrapperConsole {
                     Console.Out.WriteLine(HolEngine.MessageText(ret));
                 }
             }
-            // ServiceEnd is reached only on paths that did not call Environment.Exit, so the
-            // no-results case exits without ending the service.
             holEn.ServiceEnd();
         }
     }
